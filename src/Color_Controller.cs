@@ -85,10 +85,8 @@ public class Color_Controller : MonoBehaviour {
         Color top_color = skin.grad_back_up.Evaluate(current_step_color);
         Color bot_color = skin.grad_back_down.Evaluate(current_step_color);
 
-        // The back gradient's top and bottom are fed crosswise: the up gradient colours
-        // _BottomColor and the down gradient colours _TopColor.
-        back_grad_mat.SetColor("_TopColor", bot_color);
-        back_grad_mat.SetColor("_BottomColor", top_color);
+        back_grad_mat.SetColor("_TopColor", top_color);
+        back_grad_mat.SetColor("_BottomColor", bot_color);
 
         // Stops any running road highlight tween so it cannot overwrite the colour set just below.
         platform_up_mat.DOKill(false);
@@ -136,9 +134,7 @@ public class Color_Controller : MonoBehaviour {
         Skin_Controller.Skin skin = Skin_Controller.instance.Get_currentSkin();
         Texture dTexture = skin.text_domino[current_step_texture];
         current_step_texture++;
-        // Wraps at Length - 1, so with 4 textures only indices 0, 1 and 2 are returned and the
-        // last one is skipped.
-        if (current_step_texture >= skin.text_domino.Length - 1) {
+        if (current_step_texture >= skin.text_domino.Length) {
             current_step_texture = 0;
         }
         return dTexture;

@@ -690,9 +690,8 @@ public partial class UI_Controller : MonoBehaviour {
 			}
 		}
 
-		// The total shown after the slash is fixed at 47. It does not depend on the length of
-		// arr_skin_ui.
-		txt_skinCounter.text = skin_counter.ToString() + "/47";
+		// The total shown after the slash is the number of skin cells.
+		txt_skinCounter.text = skin_counter.ToString() + "/" + arr_skin_ui.Length;
 
 	}
 

@@ -1,0 +1,1 @@
+public enum Offer_Enum { None, New_Content, Video_Wheel, Gift_Crystall }

@@ -1,0 +1,1 @@
+public enum SocialType { fb, tw, inst }

@@ -15,7 +15,8 @@ public static class Host
         typeof(Monetization_System), typeof(Skin_Controller), typeof(Color_Controller), typeof(Effect_Manager),
         typeof(Game_Controller), typeof(UI_Controller), typeof(PopUP_RATE) };
 
-    // Components the scripts ask of an object with GetComponent, by the field that holds it.
+    // Components the scripts ask of an object with GetComponent, and the icon motions, by the field
+    // that holds the object.
     static readonly Dictionary<string, Type[]> parts = new Dictionary<string, Type[]>
     {
         ["panel_main_left"] = new[] { typeof(Multi_Res_Info) },
@@ -27,11 +28,13 @@ public static class Host
         ["arr_skin_ui"] = new[] { typeof(Button) },
         ["domino_array"] = new[] { typeof(MeshFilter), typeof(MeshRenderer) },
         ["dominoes"] = new[] { typeof(MeshFilter), typeof(MeshRenderer) },
+        ["go_PROMO"] = new[] { typeof(UI_PromoAnim) },
+        ["go_GIFT"] = new[] { typeof(UI_Rotate) },
     };
 
-    // Objects hidden and canvases off until the scripts show them; popups (a main_gb of their own)
-    // are hidden too.
-    static readonly string[] hidden = { "go_continue", "go_pause", "go_skin_popup", "txt_message", "canvas_MAIN", "canvas_SKINS" };
+    // Objects hidden, canvases off and groups transparent until the scripts show them; popups (a
+    // main_gb of their own) are hidden too.
+    static readonly string[] hidden = { "go_continue", "go_pause", "go_skin_popup", "txt_message", "canvas_MAIN", "canvas_SKINS", "cgroup_header" };
 
     // Where one field's object sits under another's, or under a named child.
     static readonly (string child, string parent)[] layout = { ("trail_trans", "trail_parent"), ("ray_trans_left", "trail_trans"), ("ray_trans_up", "trail_trans") };
@@ -67,6 +70,7 @@ public static class Host
         foreach (Type t in parts.GetValueOrDefault(key, Type.EmptyTypes)) Fill(go.AddComponent(t));
         Fill(c);
         if (hidden.Contains(key) && c is Canvas canvas) canvas.enabled = false;
+        else if (hidden.Contains(key) && c is CanvasGroup group) group.alpha = 0f;
         else if (hidden.Contains(key)) go.SetActive(false);
         if (forField && Field(type, "main_gb") != null) go.SetActive(false);
         return type == typeof(GameObject) ? go : c;

@@ -83,9 +83,6 @@ namespace DG.Tweening
 
         public static Tween To(DOGetter<Color> getter, DOSetter<Color> setter, Color end, float duration) =>
             new Tween(null, duration, () => { Color from = getter(); return p => setter(Color.Lerp(from, end, p)); });
-
-        public static Tween To(DOGetter<float> getter, DOSetter<float> setter, float end, float duration) =>
-            new Tween(null, duration, () => { float from = getter(); return p => setter(from + (end - from) * p); });
     }
 
     public static class ShortcutExtensions

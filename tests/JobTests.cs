@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -315,15 +314,8 @@ public class JobTests : SceneTest
     [Fact]
     public void Effects_flash_the_trail_light_show_messages_and_follow_the_wall()
     {
-        CultureInfo culture = CultureInfo.CurrentUICulture;
-        CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
-        try
-        {
-            Launch();
-            Send("Effect_Manager", "Msg_After");
-            Assert.Contains("text txt_message: EN RETARD", Printed());
-        }
-        finally { CultureInfo.CurrentUICulture = culture; }
+        Launch();
+        Assert.Contains("text txt_message: EN RETARD", Message_In("fr-FR", "Msg_After"));
         Effect_Manager.instance.Light_UP();
         Wait(0.35f);
         Assert.Equal(3f, Ref<Light>(Effect_Manager.instance, "trail_light").intensity);

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -190,14 +189,7 @@ public class RuleTests : SceneTest
     [Fact]
     public void Messages_fall_back_to_English()
     {
-        CultureInfo culture = CultureInfo.CurrentUICulture;
-        CultureInfo.CurrentUICulture = new CultureInfo("ja-JP");
-        try
-        {
-            Launch();
-            Send("Effect_Manager", "Msg_Before");
-            Assert.Contains("text txt_message: EARLY", Printed());
-        }
-        finally { CultureInfo.CurrentUICulture = culture; }
+        Launch();
+        Assert.Contains("text txt_message: EARLY", Message_In("ja-JP", "Msg_Before"));
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -49,6 +50,16 @@ public abstract class SceneTest
         string lines = printed.ToString();
         printed.GetStringBuilder().Clear();
         return lines;
+    }
+
+    // A timing message on a device in that language.
+    protected string Message_In(string language, string method)
+    {
+        CultureInfo culture = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo(language);
+        try { Send("Effect_Manager", method); }
+        finally { CultureInfo.CurrentUICulture = culture; }
+        return Printed();
     }
 
     // Plays a round from the menu to the game-over screen.

@@ -11,15 +11,13 @@ public static class Store
 
     public static string Price(string product) => "$1.99";
 
-    public static void Purchase(string product, Action<bool> done)
-    {
-        Engine.Print($"store: buy {product}: {(paid ? "paid" : "unpaid")}");
-        done(paid);
-    }
+    public static void Purchase(string product, Action<bool> done) => Answer("buy", product, done);
 
-    public static void Restore(string product, Action<bool> done)
+    public static void Restore(string product, Action<bool> done) => Answer("restore", product, done);
+
+    static void Answer(string what, string product, Action<bool> done)
     {
-        Engine.Print($"store: restore {product}: {(paid ? "paid" : "unpaid")}");
+        Engine.Print($"store: {what} {product}: {(paid ? "paid" : "unpaid")}");
         done(paid);
     }
 }

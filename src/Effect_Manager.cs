@@ -104,6 +104,8 @@ public class Effect_Manager : MonoBehaviour {
     /// </summary>
     public void Msg_After() {
         str_late = Lang_Manager.instance.Get_Text("late", true);
+        txt_message.DOKill();
+        txt_message.transform.DOKill();
         txt_message.gameObject.SetActive(true);
         txt_message.text = str_late;
         txt_message.color = msg_fade_color;
@@ -115,15 +117,17 @@ public class Effect_Manager : MonoBehaviour {
 
         // Fades alpha to 0.6 over 1 s, then to 0 over the next 1 s, ending as the 2 s rise ends.
         DOTween.To( ()=> txt_message.color, x=> txt_message.color = x, 
-            new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0.6f), 1.0f).SetEase(Ease.OutCubic).
+            new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0.6f), 1.0f).SetTarget(txt_message).SetEase(Ease.OutCubic).
             OnComplete(()=> {
                 DOTween.To(() => txt_message.color, x => txt_message.color = x,
-                      new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0), 1.0f);
+                      new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0), 1.0f).SetTarget(txt_message);
             });
     }
 
     public void Msg_Before() {
         str_early = Lang_Manager.instance.Get_Text("early", true);
+        txt_message.DOKill();
+        txt_message.transform.DOKill();
         txt_message.gameObject.SetActive(true);
         txt_message.text = str_early;
         txt_message.color = msg_fade_color;
@@ -134,10 +138,10 @@ public class Effect_Manager : MonoBehaviour {
         });
 
         DOTween.To(() => txt_message.color, x => txt_message.color = x,
-                 new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0.6f), 1.0f).SetEase(Ease.OutCubic).
+                 new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0.6f), 1.0f).SetTarget(txt_message).SetEase(Ease.OutCubic).
                  OnComplete(() => {
                      DOTween.To(() => txt_message.color, x => txt_message.color = x,
-                           new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0), 1.0f);
+                           new Color(msg_fade_color.r, msg_fade_color.g, msg_fade_color.b, 0), 1.0f).SetTarget(txt_message);
                  });
     }
 

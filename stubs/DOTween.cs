@@ -35,6 +35,7 @@ namespace DG.Tweening
             Engine.jobs.Add(Step);
         }
 
+        public Tween SetTarget(object t) { target = t; return this; }
         public Tween SetEase(Ease e) { ease = e; return this; }
         public Tween SetLoops(int count, LoopType type = LoopType.Restart) { loops = count; loopType = type; return this; }
         public Tween SetDelay(float seconds) { delay = seconds; return this; }

@@ -349,8 +349,7 @@ public partial class UI_Controller : MonoBehaviour {
 	}
 
 	public void Update_Gold(int gold){
-		string _gold = gold.ToString();
-		gold_inGame.text = _gold;
+		gold_inGame.text = gold.ToString();
 	}
 
 	public void Update_Best(int s){
@@ -746,13 +745,13 @@ public partial class UI_Controller : MonoBehaviour {
 			}
 			// The skin unlocks after a fixed delay, whatever happens on the social page that was
 			// opened.
-			StartCoroutine(Select_SkinSocial(skin_ui));
+			StartCoroutine(IE_Select_SkinSocial(skin_ui));
 		}else{
 			Select_Skin(skin_ui);
 		}
 	}
 
-	IEnumerator Select_SkinSocial(Skin_UI skin_ui){
+	IEnumerator IE_Select_SkinSocial(Skin_UI skin_ui){
 		// Waits 1 second, unlocks the skin, waits another 0.2 seconds, then refreshes the grid and
 		// selects the skin.
 		yield return new WaitForSeconds(1f);

@@ -31,7 +31,7 @@ public class PopUP_UNLOCK : MonoBehaviour
         btn_tap.enabled = false;
         btn_play.enabled = false;
 
-        StartCoroutine(Start_GIFT());
+        StartCoroutine(Start_UNLOCK());
 
         // The skin is chosen and shown at open, before the tap.
         Set_Domino_Data();
@@ -42,7 +42,7 @@ public class PopUP_UNLOCK : MonoBehaviour
         UI_Controller.instance.Close_PP_UnlockSkin();
     }
 
-    IEnumerator Start_GIFT()
+    IEnumerator Start_UNLOCK()
     {
         btn_play.transform.localScale = new Vector3(0, 0, 1);
 

@@ -75,7 +75,7 @@ public class PopUP_BEST : MonoBehaviour
         // entries.
         for (int i = 0; i < golds.Length; i++)
         {
-            golds[i].DOMove(destinations[i].position, 1.5f).SetEase(Ease.OutQuint).OnComplete(() => { });
+            golds[i].DOMove(destinations[i].position, 1.5f).SetEase(Ease.OutQuint);
         }
 
         score.transform.DOBlendableLocalMoveBy(new Vector3(0, -70, 0), .5f).SetEase(Ease.OutQuint);
@@ -87,7 +87,7 @@ public class PopUP_BEST : MonoBehaviour
             // This stops the outward move started 0.2 s earlier, so the flight to gold_target
             // starts from wherever the coin is.
             golds[i].DOKill();
-            golds[i].DOMove(gold_target.position, 1f).SetEase(Ease.OutQuint).OnComplete(() => { });
+            golds[i].DOMove(gold_target.position, 1f).SetEase(Ease.OutQuint);
             golds[i].GetComponent<Image>().DOFade(0, .5f).SetEase(Ease.OutCubic).SetDelay(.5f);
 
             // One gold is added per coin, so the award equals golds.Length.
@@ -137,7 +137,7 @@ public class PopUP_BEST : MonoBehaviour
 
         for (int i = 0; i < golds.Length; i++)
         {
-            golds[i].DOMove(destinations[i].position, 1.5f).SetEase(Ease.OutQuint).OnComplete(() => { });
+            golds[i].DOMove(destinations[i].position, 1.5f).SetEase(Ease.OutQuint);
         }
 
         yield return new WaitForSeconds(.2f);
@@ -145,7 +145,7 @@ public class PopUP_BEST : MonoBehaviour
         for (int i = 0; i < golds.Length; i++)
         {
             golds[i].DOKill();
-            golds[i].DOMove(gold_target.position, 1f).SetEase(Ease.OutQuint).OnComplete(() => { });
+            golds[i].DOMove(gold_target.position, 1f).SetEase(Ease.OutQuint);
             golds[i].GetComponent<Image>().DOFade(0, .5f).SetEase(Ease.OutCubic).SetDelay(.5f);
 
             Game_Controller.instance.Add_Gold(1);

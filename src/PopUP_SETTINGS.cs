@@ -9,9 +9,7 @@ public class PopUP_SETTINGS : MonoBehaviour
     public GameObject main_gb;
     [Space(15)]
     [SerializeField] private CanvasGroup cGroup;
-#pragma warning restore CS0414
     [SerializeField] private Button btn_ok;
-#pragma warning disable CS0414
     [SerializeField] private Button btn_closeAlt;
     [SerializeField] private Button btn_sound;
     [SerializeField] private Button btn_vibro;

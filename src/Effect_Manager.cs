@@ -159,11 +159,11 @@ public class Effect_Manager : MonoBehaviour {
         road_best.gameObject.SetActive(false);
     }
 
-    public void  Update_Trail_Pos(Transform targte_trans){
+    public void  Update_Trail_Pos(Transform target_trans){
         // A fixed lerp factor of 0.15 per call makes the trail's smoothing depend on how often
         // this is called.
-        trail_parent.position = Vector3.Lerp(trail_parent.position, targte_trans.position, 0.15f); 
-        trail_parent.forward = Vector3.Lerp(trail_parent.forward, targte_trans.forward, 0.15f);
+        trail_parent.position = Vector3.Lerp(trail_parent.position, target_trans.position, 0.15f); 
+        trail_parent.forward = Vector3.Lerp(trail_parent.forward, target_trans.forward, 0.15f);
         // Keeps only the yaw so the trail never pitches or rolls with the target.
         trail_parent.eulerAngles = new Vector3(0, trail_parent.eulerAngles.y, 0);
 

@@ -71,8 +71,7 @@ public class Color_Controller : MonoBehaviour {
 
         // Depends on the scene hierarchy: the first grandchild of the object named "Container"
         // must carry a Domino_Group, or this line throws.
-        Domino_Group tG = GameObject.Find("Container").transform.GetChild(0).GetChild(0).GetComponent<Domino_Group>();
-        tG.Init(-1.0f);
+        GameObject.Find("Container").transform.GetChild(0).GetChild(0).GetComponent<Domino_Group>().Init(-1.0f);
     }
 
     public void Update_Colors() {
@@ -141,8 +140,7 @@ public class Color_Controller : MonoBehaviour {
     }
     public Texture Get_DominoTextureForUI() {
         Skin_Controller.Skin skin = Skin_Controller.instance.Get_currentSkin();
-        Texture dTexture = skin.text_domino[0];
-        return dTexture;
+        return skin.text_domino[0];
     }
 
     /// <summary>

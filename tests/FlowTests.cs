@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of DESIGN.md, through the example's scene.
+/// One short test for each thing a player or the play code does, through the example's scene.
 /// </summary>
-public class JobTests : SceneTest
+public class FlowTests : SceneTest
 {
     [Fact]
     public void Launch_shows_the_menu_with_the_saved_best()
